@@ -1,6 +1,7 @@
 using UnityEngine;
 using PelbeLor;
 using PelbeLor.Library;
+using PelbeLor.Library.Unity;
 
 /// <summary>
 /// Title panel: sound toggle, game-service button and purchase restore.
