@@ -42,6 +42,12 @@ public class UIGameService : UIBase {
 		this.gameObject.SetActive(false);
 	}
 
+	public override int GetDepth()
+	{
+		// A popup over the title, so the back key closes it before the title asks to exit.
+		return 2;
+	}
+
 	public void OnClickBtLeaderboard()
 	{
 		DRABEROGameServiceManager.Instance.ShowLeaderBoardUI();
