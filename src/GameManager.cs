@@ -210,14 +210,8 @@ public class GameManager : TMonoSingleton<GameManager> {
 		}
 		else
 		{
-			playStage(m_currentStage + 1);
-
-			// m_currentStage is already the new stage here, so this counts an attempt only when
-			// the previous stage was the newest cleared.
-			if(m_currentStage == UserManager.Instance.LastClearStage())
-			{
-				UserManager.Instance.IncreaseAttempts();
-			}
+			// Counts an attempt when the next stage is past the last cleared, as from the list.
+			StartStage(m_currentStage + 1);
 		}
 	}
 
