@@ -64,10 +64,6 @@ namespace UnityEngine
 		{
 			return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode();
 		}
-		public override string ToString()
-		{
-			return "(" + x.ToString( "0.00") + ", " + y.ToString( "0.00") + ", " + z.ToString( "0.00") + ")";
-		}
 		internal static Vector3 RotateZ( Vector3 v, float degrees)
 		{
 			double radians = degrees * System.Math.PI / 180.0;

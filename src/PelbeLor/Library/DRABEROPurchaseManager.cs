@@ -43,7 +43,7 @@ namespace PelbeLor.Library
 		public void Purchase( string productId)
 		{
 			m_isOnPurchase = true;
-			AppStore.Purchase( productId, onPurchased);
+			AppStore.Purchase( productId, onPurchaseAnswered);
 		}
 
 		public void RestoreCompletedTransactions()
@@ -51,9 +51,14 @@ namespace PelbeLor.Library
 			AppStore.Restore( ( productId) => onPurchased( productId, true));
 		}
 
-		void onPurchased( string productId, bool isSuccess)
+		void onPurchaseAnswered( string productId, bool isSuccess)
 		{
 			m_isOnPurchase = false;
+			onPurchased( productId, isSuccess);
+		}
+
+		void onPurchased( string productId, bool isSuccess)
+		{
 			if( true == isSuccess)
 			{
 				m_purchasedSet.Add( productId);
