@@ -193,6 +193,13 @@ public class RuleTests
 			play.Host.Down();
 			Assert.Equal( new[] { "Middle Began", "High", "Middle Ended", "Middle Began" }, touched);
 			Assert.True( GameManager.Instance.IsStop());
+
+			// A callback that shows another touch object does not cut the dispatch short.
+			var popup = new GameObject( "Popup").AddComponent<TouchAllObject>();
+			popup.gameObject.SetActive( false);
+			TouchUtility.SetCallback( "Middle", ( phase, pos) => popup.gameObject.SetActive( true), 20);
+			play.Host.Up();
+			Assert.False( GameManager.Instance.IsStop());
 		}
 	}
 

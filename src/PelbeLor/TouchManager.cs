@@ -109,9 +109,9 @@ namespace PelbeLor
 					Vector3 touchWorldPos = Camera.main.ScreenToWorldPoint( touchScreenPos);
 					touchWorldPos.z = 0;
 					
-					// Callbacks run inside this loop. Enabling or disabling a touch object there
-					// changes the list, and foreach then throws.
-					foreach( ITouchable controller in m_touchObjectList)
+					// Callbacks run inside this loop and may enable or disable touch objects, so
+					// the dispatch goes over a copy of the list.
+					foreach( ITouchable controller in m_touchObjectList.ToArray())
 					{
 						// Dispatch stops at the first object that both claims the touch and is
 						// force. Objects that are not force let lower ones receive it too.
