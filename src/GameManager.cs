@@ -240,7 +240,11 @@ public class GameManager : TMonoSingleton<GameManager> {
 
 	public void Pause()
 	{
-		ChangeState(State.kPause);
+		// Pausing on the way to the result keeps kResult, so Resume does not return to play.
+		if(m_state != State.kResult)
+		{
+			ChangeState(State.kPause);
+		}
 		UIManager.Instance.UIPause.Open();
 	}
 

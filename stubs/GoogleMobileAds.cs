@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) plugin: banners and interstitials that load in the
-// next frame and print when they show or hide; a loaded banner shows unless hidden. An empty ad
-// unit id fails to load, as an invalid one does.
+// next frame and print when they show, hide or are destroyed; a loaded banner shows unless
+// hidden. An empty ad unit id fails to load, as an invalid one does.
 using System;
 using UnityEngine;
 
@@ -94,6 +94,11 @@ namespace GoogleMobileAds.Api
 			m_isHidden = true;
 			m_isShown = false;
 			Console.WriteLine( "AdMob banner " + m_adUnitId + " hides");
+		}
+		public void Destroy()
+		{
+			m_isShown = false;
+			Console.WriteLine( "AdMob banner " + m_adUnitId + " is destroyed");
 		}
 	}
 
