@@ -97,7 +97,6 @@ namespace GoogleMobileAds.Api
 		}
 		public void Destroy()
 		{
-			m_isShown = false;
 			Console.WriteLine( "AdMob banner " + m_adUnitId + " is destroyed");
 		}
 	}
