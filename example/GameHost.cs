@@ -79,9 +79,9 @@ public class GameHost
 		{
 			Thread.Sleep( m_kBackPace - sinceLast);
 		}
-		m_lastBackTime = DateTime.UtcNow;
 		Engine.HoldKey( KeyCode.Escape, true);
 		Wait( 1);
+		m_lastBackTime = DateTime.UtcNow;
 		Engine.HoldKey( KeyCode.Escape, false);
 	}
 	public void Pause()
