@@ -5,7 +5,7 @@ using PelbeLor;
 using PelbeLor.Library;
 using Xunit;
 
-// The rules that the jobs rest on, related cases together.
+// The rules that play rests on, related cases together.
 public class RuleTests
 {
 	[Fact]

@@ -2,8 +2,8 @@ using UnityEngine;
 using PelbeLor.Library;
 using Xunit;
 
-// One test a job of shared/JOBS.md, played as the player would.
-public class JobTests
+// What the player can do, played as the player would.
+public class PlayerTests
 {
 	static Transform find( string path)
 	{
