@@ -11,7 +11,7 @@ namespace PelbeLor
 		{
 			bool	result = false;
 			// Needs a Collider2D on the same object. The point is in world space with z 0.
-			if( true == GetComponent<Collider2D>().OverlapPoint((Vector2)pos))
+			if( true == GetComponent<Collider2D>().OverlapPoint(pos))
 			{
 				result = true;
 				touch( phase, pos);

@@ -73,7 +73,7 @@ namespace PelbeLor
 			if( Input.touchCount == 1)
 			{
 				isTouched = true;
-				touchScreenPos = (Vector3)Input.GetTouch(0).position;
+				touchScreenPos = Input.GetTouch(0).position;
 				touchPhase = Input.GetTouch(0).phase;
 			}
 			if( Input.GetMouseButtonDown( 0))
@@ -126,7 +126,7 @@ namespace PelbeLor
 		
 		public void AddTouchObject( ITouchable touchObject)
 		{
-			if( null == m_touchObjectList.Find( (x) => (object)x == (object)touchObject))
+			if( null == m_touchObjectList.Find( (x) => x == touchObject))
 			{
 				m_touchObjectList.Add( touchObject);
 				m_isNeedSort = true;
@@ -134,7 +134,7 @@ namespace PelbeLor
 		}
 		public void RemoveTouchObject( ITouchable touchObject)
 		{
-			if( null != m_touchObjectList.Find( (x) => (object)x == (object)touchObject))
+			if( null != m_touchObjectList.Find( (x) => x == touchObject))
 			{
 				m_touchObjectList.Remove( touchObject);
 				m_isNeedSort = true;
