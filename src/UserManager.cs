@@ -88,31 +88,31 @@ public class UserManager : PelbeLor.Library.Unity.TMonoSingleton<UserManager> {
 			m_userProperty.clearList.Add (stage);
             saveProperty(false);
 
-            PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.ReportScoreLeaderBoard("toplevels", stage);
+            DRABEROGameServiceManager.Instance.ReportScoreLeaderBoard("toplevels", stage);
             if (LogicConstants.kMaxStage == stage) {
                 // Total attempts go to the leaderboard only when the final stage is first cleared.
-                PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.ReportScoreLeaderBoard("totalattempts", m_userProperty.totalAttempts);
+                DRABEROGameServiceManager.Instance.ReportScoreLeaderBoard("totalattempts", m_userProperty.totalAttempts);
             }
             
             // Thresholds are cumulative: first-clearing stage 50 also unlocks clear10 and clear25.
             if (stage >= 10) {
-                PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.UnLockAchievement("clear10", 100.0f);
+                DRABEROGameServiceManager.Instance.UnLockAchievement("clear10", 100.0f);
             }
 
             if (stage >= 25) {
-                PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.UnLockAchievement("clear25", 100.0f);
+                DRABEROGameServiceManager.Instance.UnLockAchievement("clear25", 100.0f);
             }
 
             if (stage >= 50) {
-                PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.UnLockAchievement("clear50", 100.0f);
+                DRABEROGameServiceManager.Instance.UnLockAchievement("clear50", 100.0f);
             }
 
             if (stage >= 75) {
-                PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.UnLockAchievement("clear75", 100.0f);
+                DRABEROGameServiceManager.Instance.UnLockAchievement("clear75", 100.0f);
             }
 
             if (stage >= 100) {
-                PelbeLor.Library.Unity.TMonoSingleton<DRABEROGameServiceManager>.Instance.UnLockAchievement("clear100", 100.0f);
+                DRABEROGameServiceManager.Instance.UnLockAchievement("clear100", 100.0f);
             }
             
 		}

@@ -332,7 +332,7 @@ namespace PelbeLor.Library
 			if( UnityEngine.EventSystems.EventSystem.current.enabled == false)
 			{
 				UnityEngine.EventSystems.EventSystem.current.enabled = true;
-				TMonoSingleton<SystemManager>.Instance.Resume();
+				SystemManager.Instance.Resume();
 			}
 			Debug.Log( location.ToString() + "didCloseMoreApps");
 		}

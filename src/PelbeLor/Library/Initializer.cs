@@ -63,15 +63,15 @@ namespace PelbeLor.Library {
 			Debug.Log (6);
 
 			if (UseGameService) {
-				TMonoSingleton<DRABEROGameServiceManager>.Create ();
+				DRABEROGameServiceManager.Create ();
 				DRABEROGameServiceManager.Instance.GameServiceInitialize (AchievementList, LeaderBoardList);
 			}
 			Debug.Log (7);
 
 			// SystemManager must exist before UIManager.Initialize registers its back and pause
 			// callbacks.
-			TMonoSingleton<SystemManager>.Create();
-			TMonoSingleton<OptionManager>.Create();
+			SystemManager.Create();
+			OptionManager.Create();
 
 			// Removes only this object; the singletons created above remain.
 			Destroy (this.gameObject);
@@ -79,9 +79,9 @@ namespace PelbeLor.Library {
 		
 		void initAd() {
 			Debug.Log (1);
-			TMonoSingleton<DRABEROAdManager>.Create ();
+			DRABEROAdManager.Create ();
 			Debug.Log (2);
-			var adManager = TMonoSingleton<DRABEROAdManager>.Instance;
+			var adManager = DRABEROAdManager.Instance;
 			adManager.InitValue ();
 			Debug.Log (3);
 			// Platforms other than Android and iPhone get no AdMob setup.
