@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UIPause : UIBase {
 	public override void Initialize () {
-		base.m_isInitialized = true;
+		m_isInitialized = true;
 	}
 
 	/// <summary>
