@@ -84,19 +84,19 @@ public class TouchUtility
 	/// </summary>
 	public static void SetCallback( string name, TouchCallbackFunction callback, int priority = 0)
 	{
-		var temp = GameObject.Find( name);
-		if(null == temp)
+		var gameObject = GameObject.Find( name);
+		if(null == gameObject)
 		{
 			return;
 		}
 		ITouchable touchable = null;
-		if( null != temp.GetComponent< TouchColliderObject>())
+		if( null != gameObject.GetComponent< TouchColliderObject>())
 		{
-			touchable = temp.GetComponent< TouchColliderObject>();
+			touchable = gameObject.GetComponent< TouchColliderObject>();
 		}
-		else if( null != temp.GetComponent<TouchAllObject>())
+		else if( null != gameObject.GetComponent<TouchAllObject>())
 		{
-			touchable = temp.GetComponent<TouchAllObject>();
+			touchable = gameObject.GetComponent<TouchAllObject>();
 		}
 		if( null == touchable)
 		{
